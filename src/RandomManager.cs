@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class RandomManager
+{
+    /// <summary>
+    /// 获取随机百分比
+    /// </summary>
+    /// <param name="r"></param>
+    /// <returns></returns>
+    public static bool GetBaiFenbiRandom(int r)
+    {
+        bool success = false;
+        // The int overload excludes the upper bound, so x is 0 to 100 and r = 50 succeeds 51 times
+        // in 101.
+        int x = Random.Range(0,100+1);
+        if (r>=x)
+        {
+            success = true;
+        }
+        return success;
+    }
+}
