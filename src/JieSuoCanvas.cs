@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using ZalroVia;
 
 //车辆解锁界面
 public class JieSuoCanvas : MonoBehaviour

@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using LitJson;
-using ZalroVia;
 
 public class MainCanvas : MonoBehaviour
 {

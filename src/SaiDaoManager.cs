@@ -517,13 +517,13 @@ public class SaiDaoManager : MonoBehaviour
 
             // Places groups only within one segment length (saidaoLength); after that the distance
             // is reset for the next segment.
-            while (daojuzuP <= saidaoLength)
+            while (daojuzuP <= GameData.saidaoLength)
             {
                 if (i == length - 1)
                 {
                     // On the last segment, the final 150 units before the end are left without
                     // item groups.
-                    if (daojuzuP > saidaoLength - 150)
+                    if (daojuzuP > GameData.saidaoLength - 150)
                     {
                         break;
                     }

@@ -1,0 +1,7 @@
+//转向
+public enum Dir
+{
+    Left,
+    Right,
+    Center,
+}
