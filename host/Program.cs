@@ -108,24 +108,23 @@ public class Program
         return true;
     }
 
-    // Object names from a root joined by '/'; where several share a name, the active one.
+    // Object names from a root joined by '/'; where several share a name, the active one, and
+    // among those the one the rest of the path goes on from.
     static GameObject Find(string path)
     {
-        GameObject found = null;
-        IEnumerable<GameObject> candidates = Engine.Roots;
-        foreach (string part in (path ?? "").Split('/'))
-        {
-            List<GameObject> named = candidates.Where(go => go.name == part).ToList();
-            found = named.FirstOrDefault(go => go.activeSelf) ?? named.FirstOrDefault();
-            if (found == null) break;
-            candidates = Children(found);
-        }
-        if (found == null || !found.activeInHierarchy)
-        {
-            Console.WriteLine("no active object at " + path);
-            return null;
-        }
+        GameObject found = Find(Engine.Roots, (path ?? "").Split('/'), 0);
+        if (found == null) Console.WriteLine("no active object at " + path);
         return found;
+    }
+
+    static GameObject Find(IEnumerable<GameObject> candidates, string[] names, int depth)
+    {
+        foreach (GameObject go in candidates.Where(go => go.name == names[depth] && go.activeInHierarchy))
+        {
+            GameObject found = depth == names.Length - 1 ? go : Find(Children(go), names, depth + 1);
+            if (found != null) return found;
+        }
+        return null;
     }
 
     static IEnumerable<GameObject> Children(GameObject go)

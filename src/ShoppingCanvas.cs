@@ -158,7 +158,7 @@ public class ShoppingCanvas : MonoBehaviour
                 {
                     jinbiTypeList[i - 1].sprite = Resources.Load<Sprite>("UIImage/sp_jinbi");
                     jinbiTypeList[i - 1].SetNativeSize();
-                    jiageList[i - 1].text = GameData.LongNumToStr(GameData.Getprice(i + 1));
+                    jiageList[i - 1].text = GameData.LongNumToStr(GameData.Getprice(i));
                     guanggaoBtns[i - 1].gameObject.SetActive(false);
                 }
                 else
@@ -184,9 +184,8 @@ public class ShoppingCanvas : MonoBehaviour
 
     void guangaoBtn_OnClick(GameObject obj)
     {
-        // "guangaoBtn" is 10 characters but this cuts 9, so Substring leaves "n" + number and
-        // int.Parse throws. The same cut fits "goumaiBtn" below.
-        int num = int.Parse(obj.name.Substring(9, obj.name.Length - 9));
+        // "guangaoBtn" is 10 characters, "goumaiBtn" below 9.
+        int num = int.Parse(obj.name.Substring(10, obj.name.Length - 10));
     }
     void goumaiBtn_OnClick(GameObject obj)
     {

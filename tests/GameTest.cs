@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -19,13 +20,32 @@ public abstract class GameTest : IDisposable
     {
         PlayerPrefs.FilePath = prefs;
         Console.SetOut(output);
-        Start();
     }
 
+    // Starts the game and runs until the main screen is up.
     protected void Start(int seed = 1)
     {
         host = new Program();
         host.Boot(seed);
+        Run("wait 1");
+    }
+
+    // A saved game, as a second start finds it: gold, diamonds, the level, and each cell's bike.
+    protected static void Saved(float gold, float diamonds, int level, params int[] grid)
+    {
+        PlayerPrefs.SetString("OneGame", "Yes");
+        PlayerPrefs.SetString("GoldNum", gold.ToString());
+        PlayerPrefs.SetString("ZhuanshiNum", diamonds.ToString());
+        PlayerPrefs.SetString("Sound", "Yes");
+        PlayerPrefs.SetInt("GuankaLevel", level);
+        PlayerPrefs.SetInt("JieSuoCheLevel", grid.Max());
+        PlayerPrefs.SetInt("SelectCheLevel", 1);
+        for (int i = 0; i < 12; i++)
+        {
+            if (i < grid.Length && grid[i] > 0) PlayerPrefs.SetInt("GridId" + i, grid[i]);
+            else PlayerPrefs.DeleteKey("GridId" + i);
+        }
+        for (int i = 1; i <= 10; i++) PlayerPrefs.SetInt("GouMaiNum" + i, 1);
     }
 
     // Runs the commands and gives what they printed.
@@ -43,7 +63,15 @@ public abstract class GameTest : IDisposable
         return m.Success ? m.Groups[1].Value.TrimEnd('\r') : null;
     }
 
-    protected int Gold { get { return int.Parse(Shown("UIRoot/MainCanvas/Top_tip/jibi/left")); } }
+    protected const string Main = "UIRoot/MainCanvas/";
+    protected const string Buy = Main + "Down_Tip/GetById";
+    protected const string Tip = "UIRoot/TishiCanvas/bg/Text";
+
+    protected int Gold { get { return int.Parse(Shown(Main + "Top_tip/jibi/left")); } }
+    protected string Diamonds { get { return Shown(Main + "Top_tip/zuanshi/Text"); } }
+    protected static string Cell(int i) { return Main + "Image/Image/Grid" + i; }
+    protected static string Bike(int i) { return Cell(i) + "/zixingcheID(Clone)"; }
+    protected string BikeLevel(int i) { return Shown(Bike(i) + "/dengji/Text"); }
 
     public void Dispose()
     {

@@ -23,12 +23,13 @@ public class StartTest : GameTest
     [Fact]
     public void FirstStartShowsTheMainScreenAndPaysIncomeEachSecond()
     {
-        Run("wait 2");
-        Assert.Equal("第1关", Shown("UIRoot/MainCanvas/Top_tip/GuankaText"));
-        Assert.Equal("0", Shown("UIRoot/MainCanvas/Top_tip/zuanshi/Text"));
-        Assert.Equal("1/s", Shown("UIRoot/MainCanvas/Top_tip/jibi/right"));
-        Assert.Equal("1", Shown("UIRoot/MainCanvas/Image/Image/Grid0/zixingcheID(Clone)/dengji/Text"));
-        Assert.Null(Shown("UIRoot/MainCanvas/Image/Image/Grid1/zixingcheID(Clone)/dengji/Text"));
+        Start();
+        Run("wait 1");
+        Assert.Equal("第1关", Shown(Main + "Top_tip/GuankaText"));
+        Assert.Equal("0", Shown(Main + "Top_tip/zuanshi/Text"));
+        Assert.Equal("1/s", Shown(Main + "Top_tip/jibi/right"));
+        Assert.Equal("1", BikeLevel(0));
+        Assert.Null(BikeLevel(1));
         int gold = Gold;
         Assert.InRange(gold, 0, 2);
         // A tick every 51 frames: the timer restarts at 1 once it is below 0.
@@ -36,8 +37,7 @@ public class StartTest : GameTest
         Assert.Equal(gold + 5, Gold);
 
         Start();
-        Run("wait 2");
         Assert.InRange(Gold, gold + 5, gold + 7);
-        Assert.Equal("1", Shown("UIRoot/MainCanvas/Image/Image/Grid0/zixingcheID(Clone)/dengji/Text"));
+        Assert.Equal("1", BikeLevel(0));
     }
 }
