@@ -67,5 +67,16 @@ public class FuHuoCanvas : MonoBehaviour
         timer = 3.99f;
     }
 
+    //倒计时，到0则放弃复活
+    void Update()
+    {
+        timer -= Time.deltaTime;
+        daojishi.text = ((int)timer).ToString();
+        if (timer < 1)
+        {
+            FuHuoFail();
+        }
+    }
+
 
 }

@@ -9,4 +9,11 @@ public class ToopTipCanvas : MonoBehaviour
     {
         instance = this;
     }
+
+    //赛车都准备好后开始比赛
+    void Start()
+    {
+        GameManager.instance.ISStartMove = true;
+        GameManager.instance.pl.AddListenerdirectTransform();
+    }
 }

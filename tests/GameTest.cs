@@ -67,6 +67,19 @@ public abstract class GameTest : IDisposable
     protected const string Buy = Main + "Down_Tip/GetById";
     protected const string Tip = "UIRoot/TishiCanvas/bg/Text";
 
+    // Runs the game until PATH shows something (that text, when given), for at most that many
+    // seconds; what it shows then.
+    protected string WaitFor(string path, string text = null, float seconds = 30)
+    {
+        for (float t = 0; t < seconds; t += 0.1f)
+        {
+            string shown = Shown(path);
+            if (shown != null && (text == null || shown == text)) return shown;
+            Run("wait 0.1");
+        }
+        return null;
+    }
+
     protected int Gold { get { return int.Parse(Shown(Main + "Top_tip/jibi/left")); } }
     protected string Diamonds { get { return Shown(Main + "Top_tip/zuanshi/Text"); } }
     protected static string Cell(int i) { return Main + "Image/Image/Grid" + i; }

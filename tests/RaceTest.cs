@@ -1,0 +1,118 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class RaceTest : GameTest
+{
+    const string StartGame = Main + "Center_Tip/StartGame";
+    const string Hud = "UIRoot/GameingCanvas(Clone)/";
+    const string Pad = "UIRoot/EasyTouchControlsCanvas/TouchPad";
+    const string End = "UIRoot/EndGamePanelCanVas(Clone)/";
+    const string Pass = "UIRoot/TongGuanCanvas(Clone)/ShanGuang/";
+    const string Revive = "UIRoot/FuHuoCanvas(Clone)/";
+
+    static Transform Player { get { return GameObject.Find("Player").transform; } }
+
+    [Fact]
+    public void StartingARaceBuildsTheTrackTheRidersAndTheHud()
+    {
+        Saved(0, 0, 1, 1);
+        Start(7);
+        Assert.Equal("[btn_start]", Shown(StartGame));
+        Run("click " + StartGame);
+        Assert.Null(Shown(Main + "Top_tip/GuankaText"));
+        Assert.NotNull(GameObject.Find("GuankaLevel1"));
+        Assert.Equal(7, Engine.Roots.Count(go => go.name.StartsWith("Enemy_")));
+        Assert.Equal("1", Shown(Hud + "jindu/guanka/Text"));
+        Assert.Matches("^第[1-8]名$", Shown(Hud + "jindu/paiming"));
+        Assert.Equal("1.获得前5名", Shown(Hud + "bg/mingci"));
+        Assert.Equal("2.空翻加速0/1次", Shown(Hud + "bg/kongfan"));
+        Assert.Equal("3.撞到对手0/1次", Shown(Hud + "bg/zhuangdao"));
+        Assert.Equal("[sp_huadong]", Shown(Hud + "huadongshouzhi"));
+        float z = GameObject.Find("Enemy_0").transform.position.z;
+        Run("wait 3");
+        Assert.Null(Shown(Hud + "huadongshouzhi"));
+        Assert.True(GameObject.Find("Enemy_0").transform.position.z > z + 20);
+        Assert.Matches("^[0-9]%$", Shown(Hud + "jindu/wanchenglv/Text"));
+    }
+
+    [Fact]
+    public void HoldingThePadRidesALevelOneRaceToItsResult()
+    {
+        Saved(0, 0, 1, 1);
+        Start(7);
+        Run("click " + StartGame, "press " + Pad);
+        Assert.Equal("[gongguanTop1]", WaitFor(Pass + "TopImage"));
+        Assert.Equal("[sp_xingxing2]", Shown(Pass + "xingxing2"));
+        Assert.Equal("第4名", WaitFor(End + "top_tip/chenggong/Text"));
+        Assert.Equal("完成目标", Shown(End + "center_tip/miaosu"));
+        Assert.Equal("[sp_xingxing1]", Shown(End + "center_tip/Image1"));
+        Assert.Equal("110", Shown(End + "center_tip/GoldText"));
+        float gold = GameData.GoldNum;
+        Run("release", "click " + End + "center_tip/lingquBtn", "wait 0.5");
+        Assert.Equal("第2关", Shown(Main + "Top_tip/GuankaText"));
+        Assert.InRange(Gold, gold + 110, gold + 111);
+        Assert.Null(Shown(End + "center_tip/GoldText"));
+
+        Run("click " + StartGame);
+        Assert.Equal("2", Shown(Hud + "jindu/guanka/Text"));
+        Assert.Equal("1.获得前4名", Shown(Hud + "bg/mingci"));
+    }
+
+    [Fact]
+    public void ThePadAcceleratesSteersBrakesAndFlipsOverARamp()
+    {
+        Saved(0, 0, 2, 1);
+        Start(7);
+        Run("click " + StartGame, "press " + Pad, "move 150", "wait 1");
+        Assert.Equal(3, Player.position.x, 2);
+        Assert.True(GameManager.instance.pl.currentSpeed > 15);
+        Assert.Equal("<color=green>2.空翻加速1/1次</color>", WaitFor(Hud + "bg/kongfan", "<color=green>2.空翻加速1/1次</color>", 5));
+        Assert.Equal("[sp_kongfan]", Shown(Hud + "kongfan"));
+        Run("release", "wait 3");
+        float z = Player.position.z;
+        Run("wait 1");
+        Assert.True(GameManager.instance.pl.currentSpeed < 15);
+        Assert.True(Player.position.z > z);
+    }
+
+    [Fact]
+    public void ACrashOffersARevive()
+    {
+        Saved(0, 0, 4, 1);
+        Start(9);
+        Run("click " + StartGame, "press " + Pad);
+        Assert.Equal("3", WaitFor(Revive + "daojishi", null, 20));
+        Assert.Equal(15, GameManager.instance.pl.FuHuo_Z);
+        Run("wait 1");
+        Assert.Equal("2", Shown(Revive + "daojishi"));
+        Run("wait 1");
+        Assert.Equal("1", Shown(Revive + "daojishi"));
+        Run("wait 1");
+        Assert.Null(Shown(Revive + "daojishi"));
+        Assert.Equal("[sp_shibai]", Shown(End + "top_tip/shibai"));
+        Assert.Equal("10", Shown(End + "center_tip/GoldText"));
+        float gold = GameData.GoldNum;
+        Run("release", "click " + End + "center_tip/lingquBtn", "wait 0.5");
+        Assert.Equal("第4关", Shown(Main + "Top_tip/GuankaText"));
+        Assert.InRange(Gold, gold + 10, gold + 11);
+
+        Run("click " + StartGame, "press " + Pad);
+        WaitFor(Revive + "daojishi", null, 20);
+        Run("click " + Revive + "tiaoguoBtn");
+        Assert.Null(Shown(Revive + "daojishi"));
+        Assert.Equal("[sp_shibai]", Shown(End + "top_tip/shibai"));
+    }
+
+    [Fact]
+    public void SettingsLeaveTheRace()
+    {
+        Saved(0, 0, 1, 1);
+        Start(7);
+        Run("click " + StartGame, "press " + Pad, "wait 2", "click " + Hud + "SetBtn", "click UIRoot/SettingCanvas/bg/EndGameBtn", "wait 0.5");
+        Assert.Equal("第1关", Shown(Main + "Top_tip/GuankaText"));
+        Assert.Null(Shown(Hud + "jindu/guanka/Text"));
+        Assert.Null(GameObject.Find("Player"));
+        Assert.Equal("[btn_start]", Shown(StartGame));
+    }
+}
