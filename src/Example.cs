@@ -44,6 +44,9 @@ namespace Gemstones
                 case GuangGaoType.WuBeiJiangli:
                     EndGamePanelCanVas.instance.wubeiBtnCall();
                     break;
+                case GuangGaoType.GouMaiZiXingche:
+                    ShoppingCanvas.instance.GuangGaoSuccess();
+                    break;
             }
             LoadRewardAd();
         }

@@ -5,4 +5,5 @@ public enum GuangGaoType
     ShuangBeiShouyi,    //双倍收益
     ShuangbeiZhuanshi,  //双倍钻石
     WuBeiJiangli,       //五倍奖励
+    GouMaiZiXingche,    //商店看视频得车
 }

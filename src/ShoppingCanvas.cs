@@ -21,6 +21,7 @@ public class ShoppingCanvas : MonoBehaviour
     public List<Text> jiageList;
     public static ShoppingCanvas instance;
     bool IsInit = false;
+    int guanggaoNum;    //看视频得车的等级
     // Use this for initialization
     void Start()
     {
@@ -186,6 +187,22 @@ public class ShoppingCanvas : MonoBehaviour
     {
         // "guangaoBtn" is 10 characters, "goumaiBtn" below 9.
         int num = int.Parse(obj.name.Substring(10, obj.name.Length - 10));
+        if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
+        {
+            guanggaoNum = num;
+            GameManager.instance.guanggaoType = GuangGaoType.GouMaiZiXingche;
+            GameManager.instance.example.ShowRewardAd();
+        }
+    }
+    /// <summary>
+    /// 看完视频，获得该车
+    /// </summary>
+    public void GuangGaoSuccess()
+    {
+        if (!MainCanvas.instance.grid_parent.GetZixingche(guanggaoNum))
+        {
+            TishiCanvas.instance.ShowToopTip("车位满了");
+        }
     }
     void goumaiBtn_OnClick(GameObject obj)
     {

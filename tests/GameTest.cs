@@ -56,6 +56,14 @@ public abstract class GameTest : IDisposable
         return output.ToString();
     }
 
+    // What the action printed.
+    protected string Output(Action action)
+    {
+        output.GetStringBuilder().Clear();
+        action();
+        return output.ToString();
+    }
+
     // The text shown at PATH.
     protected string Shown(string path)
     {
