@@ -115,4 +115,33 @@ public class RaceTest : GameTest
         Assert.Null(GameObject.Find("Player"));
         Assert.Equal("[btn_start]", Shown(StartGame));
     }
+
+    [Fact]
+    public void FencesSlowAndSteeringIntoARivalWrecksIt()
+    {
+        Saved(0, 0, 1, 1);
+        Start(7);
+        Run("click " + StartGame, "press " + Pad, "wait 2");
+        PlayerBase player = GameManager.instance.pl;
+        GameObject fence = Object.Instantiate(Resources.Load<GameObject>("Perfab/Daojuzu/daojuzu4"));
+        fence.transform.position = Player.position + new Vector3(0, 0, 3);
+        BoxCollider zhalan = fence.transform.Find("zhalan2").GetComponent<BoxCollider>();
+        float speed = 0;
+        for (int i = 0; i < 20 && zhalan.enabled; i++)
+        {
+            speed = player.currentSpeed;
+            Run("wait 0.02");
+        }
+        Assert.False(zhalan.enabled);
+        Assert.InRange(player.currentSpeed, speed * 0.7f - 0.5f, speed * 0.7f + 0.5f);
+
+        PlayerBase rival = GameObject.Find("Enemy_0").GetComponent<PlayerBase>();
+        rival.transform.position = Player.position + new Vector3(2.5f, 0, -0.5f);
+        rival.currentSpeed = player.currentSpeed;
+        Run("move 50", "move 100");
+        Assert.Equal("<color=green>3.撞到敌人1/1次</color>", Shown(Hud + "bg/zhuangdao"));
+        Assert.True(rival.IsDie);
+        Run("wait 2.1");
+        Assert.False(rival.IsDie);
+    }
 }

@@ -35,6 +35,7 @@ public class StartTest : GameTest
         // A tick every 51 frames: the timer restarts at 1 once it is below 0.
         Run("wait 5.1");
         Assert.Equal(gold + 5, Gold);
+        Assert.Equal("5", Shown(Bike(0) + "/Text"));
 
         Start();
         Assert.InRange(Gold, gold + 5, gold + 7);
