@@ -74,6 +74,12 @@ public abstract class GameTest : IDisposable
     protected const string Main = "UIRoot/MainCanvas/";
     protected const string Buy = Main + "Down_Tip/GetById";
     protected const string Tip = "UIRoot/TishiCanvas/bg/Text";
+    protected const string Shop = "UIRoot/ShoppingCanvas/bg/scroll/Content/ShopItem(Clone)/";
+    protected const string StartGame = Main + "Center_Tip/StartGame";
+    protected const string Hud = "UIRoot/GameingCanvas(Clone)/";
+    protected const string Pad = "UIRoot/EasyTouchControlsCanvas/TouchPad";
+    protected const string End = "UIRoot/EndGamePanelCanVas(Clone)/";
+    protected const string Revive = "UIRoot/FuHuoCanvas(Clone)/";
 
     // Runs the game until PATH shows something (that text, when given), for at most that many
     // seconds; what it shows then.
@@ -86,6 +92,15 @@ public abstract class GameTest : IDisposable
             Run("wait 0.1");
         }
         return null;
+    }
+
+    // A level-4 race that the player loses to a roadblock; the revive panel's count.
+    protected string CrashInARace()
+    {
+        Saved(0, 0, 4, 1);
+        Start(9);
+        Run("click " + StartGame, "press " + Pad);
+        return WaitFor(Revive + "daojishi", null, 20);
     }
 
     protected int Gold { get { return int.Parse(Shown(Main + "Top_tip/jibi/left")); } }

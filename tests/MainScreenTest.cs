@@ -3,7 +3,6 @@ using Xunit;
 
 public class MainScreenTest : GameTest
 {
-    const string Shop = "UIRoot/ShoppingCanvas/bg/scroll/Content/ShopItem(Clone)/";
     const string Unlock = "UIRoot/JieSuoCanvas/center/";
     const string Select = "UIRoot/QieHuanCanvas(Clone)/";
 

@@ -4,12 +4,7 @@ using Xunit;
 
 public class RaceTest : GameTest
 {
-    const string StartGame = Main + "Center_Tip/StartGame";
-    const string Hud = "UIRoot/GameingCanvas(Clone)/";
-    const string Pad = "UIRoot/EasyTouchControlsCanvas/TouchPad";
-    const string End = "UIRoot/EndGamePanelCanVas(Clone)/";
     const string Pass = "UIRoot/TongGuanCanvas(Clone)/ShanGuang/";
-    const string Revive = "UIRoot/FuHuoCanvas(Clone)/";
 
     static Transform Player { get { return GameObject.Find("Player").transform; } }
 
@@ -79,10 +74,7 @@ public class RaceTest : GameTest
     [Fact]
     public void ACrashOffersARevive()
     {
-        Saved(0, 0, 4, 1);
-        Start(9);
-        Run("click " + StartGame, "press " + Pad);
-        Assert.Equal("3", WaitFor(Revive + "daojishi", null, 20));
+        Assert.Equal("3", CrashInARace());
         Assert.Equal(15, GameManager.instance.pl.FuHuo_Z);
         Run("wait 1");
         Assert.Equal("2", Shown(Revive + "daojishi"));

@@ -3,21 +3,7 @@ using Xunit;
 
 public class RewardVideoTest : GameTest
 {
-    const string Hud = "UIRoot/GameingCanvas(Clone)/";
-    const string Pad = "UIRoot/EasyTouchControlsCanvas/TouchPad";
-    const string End = "UIRoot/EndGamePanelCanVas(Clone)/";
-    const string Revive = "UIRoot/FuHuoCanvas(Clone)/";
-    const string Shop = "UIRoot/ShoppingCanvas/bg/scroll/Content/ShopItem(Clone)/";
     const string Watched = "Ad: reward video shown to the end";
-
-    // A level-4 race that the player loses to a roadblock.
-    void CrashInARace()
-    {
-        Saved(0, 0, 4, 1);
-        Start(9);
-        Run("click " + Main + "Center_Tip/StartGame", "press " + Pad);
-        WaitFor(Revive + "daojishi", null, 20);
-    }
 
     [Fact]
     public void ReviveByVideoRespawnsWithABoost()
