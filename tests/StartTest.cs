@@ -13,7 +13,7 @@ public class StartTest : GameTest
         Assert.Equal(new object[] { 2, "Che/che02", "motuo02", "追风", 21f, 1.5f, 0.1f, 3f, 300f, 150f },
             new object[] { bike.Level, bike.Res, bike.modelRes, bike.Name, bike.Speed, bike.JiaSutimer, bike.jiasushuxing, bike.miaohuoquJinbi, bike.jinbishoujia, bike.huishoujiage });
         var level = data.guanka_peizhi.Guanka[2];
-        Assert.Equal(12, data.guanka_peizhi.Guanka.Count);
+        Assert.Equal(30, data.guanka_peizhi.Guanka.Count);
         Assert.Equal(new object[] { 2, 3, 3 }, new object[] { level.length, level.Level, level.paiming });
         Assert.Equal(new[] { 1, 2, 3, 4 }, level.daojuZu);
         Assert.Equal(new[] { 3, 3, 2, 2 }, level.quanzhong);
