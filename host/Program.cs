@@ -90,7 +90,7 @@ public class Program
                 break;
             case "move":
                 float x = float.Parse(path, CultureInfo.InvariantCulture);
-                PointerEventData move = new PointerEventData { position = new Vector2(x, 0), delta = new Vector2(x - Input.mousePosition.x, 0) };
+                PointerEventData move = new PointerEventData { delta = new Vector2(x - Input.mousePosition.x, 0) };
                 Input.mousePosition = new Vector3(x, 0, 0);
                 if (pressed == null) break;
                 Engine.Invoke(() => pressed.GetComponent<IDragHandler>().OnDrag(move));

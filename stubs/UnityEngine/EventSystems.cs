@@ -5,7 +5,6 @@ namespace UnityEngine.EventSystems
     public class PointerEventData
     {
         public GameObject pointerEnter;
-        public Vector2 position;
         public Vector2 delta;
     }
 
