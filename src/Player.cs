@@ -19,6 +19,7 @@ public class Player : PlayerBase
     ParticleSystem pokongPs;
     public int GoldNum;
     int PlayerPaiming;
+    public int mubiaoPaiming;
     float jiasutimer;
     bool isStartLerp;
     void Start()
@@ -216,11 +217,11 @@ public class Player : PlayerBase
     {
         base.SuccessSaiPao();
         SoundManager.Instance.PlayAudioSource("烟花音效");
-        int mubiaoPaiming = ReadData.instance.guanka_peizhi.Guanka[PlayerPrefs.GetInt("GuankaLevel") - 1].paiming;
+        mubiaoPaiming = ReadData.instance.guanka_peizhi.Guanka[PlayerPrefs.GetInt("GuankaLevel") - 1].paiming;
         if (SaiDaoManager.instance.GetPaiming(transform.name, this) <= mubiaoPaiming)
         {
-            // Unlocks the next level before the rank is read again below, so the later ranking and
-            // display use the unchanged mubiaoPaiming.
+            // Unlocks the next level; mubiaoPaiming keeps the raced level's goal for the display
+            // below and for ShowSuccessPanel.
             PlayerPrefs.SetInt("GuankaLevel", PlayerPrefs.GetInt("GuankaLevel") + 1);
         }
         etcPad.axisX.directTransform = null;

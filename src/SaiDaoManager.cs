@@ -186,9 +186,9 @@ public class SaiDaoManager : MonoBehaviour
     public void ShowSuccessPanel()
     {
         Destroy(gameingCanvas_Obj);
-        // Winning means finishing at or above the level's required rank, e.g. a paiming of 3
+        // Winning means finishing at or above the raced level's required rank, e.g. a paiming of 3
         // accepts ranks 1 to 3. This needs the player's entry in PaiMing to exist.
-        if (PaiMing["Player"] <= ReadData.instance.guanka_peizhi.Guanka[PlayerPrefs.GetInt("GuankaLevel") - 1].paiming)
+        if (PaiMing["Player"] <= GameManager.instance.pl.mubiaoPaiming)
         {
             TongGuanScript.gameObject.SetActive(true);
             TongGuanScript.transform.localScale = Vector3.one;

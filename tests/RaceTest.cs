@@ -31,15 +31,16 @@ public class RaceTest : GameTest
         Assert.Matches("^[0-9]%$", Shown(Hud + "jindu/wanchenglv/Text"));
     }
 
+    // 5th is level 1's goal, though not level 2's: the race is judged by the level raced.
     [Fact]
     public void HoldingThePadRidesALevelOneRaceToItsResult()
     {
         Saved(0, 0, 1, 1);
-        Start(7);
+        Start(14);
         Run("click " + StartGame, "press " + Pad);
         Assert.Equal("[gongguanTop1]", WaitFor(Pass + "TopImage"));
         Assert.Equal("[sp_xingxing2]", Shown(Pass + "xingxing2"));
-        Assert.Equal("第4名", WaitFor(End + "top_tip/chenggong/Text"));
+        Assert.Equal("第5名", WaitFor(End + "top_tip/chenggong/Text"));
         Assert.Equal("完成目标", Shown(End + "center_tip/miaosu"));
         Assert.Equal("[sp_xingxing1]", Shown(End + "center_tip/Image1"));
         Assert.Equal("110", Shown(End + "center_tip/GoldText"));
@@ -52,6 +53,16 @@ public class RaceTest : GameTest
         Run("click " + StartGame);
         Assert.Equal("2", Shown(Hud + "jindu/guanka/Text"));
         Assert.Equal("1.获得前4名", Shown(Hud + "bg/mingci"));
+    }
+
+    [Fact]
+    public void TheTrackWallsKeepARiderSteeredHardAsideOnTheWayToTheFinish()
+    {
+        Saved(0, 0, 1, 1);
+        Start(7);
+        Run("click " + StartGame, "press " + Pad, "move 1000", "wait 1");
+        Assert.Equal(14.5f, Player.position.x, 3);
+        Assert.NotNull(WaitFor(End + "center_tip/GoldText"));
     }
 
     [Fact]

@@ -74,13 +74,31 @@ namespace UnityEngine
         // World boxes from position and scale; rotation is left out. Touching counts.
         internal bool Overlaps(BoxCollider other)
         {
+            Vector3 depth = Depth(other, out _);
+            return depth.x >= -1e-4f && depth.y >= -1e-4f && depth.z >= -1e-4f;
+        }
+
+        // Moves this object out of other along the axis where the two boxes overlap least.
+        internal void PushOutOf(BoxCollider other)
+        {
+            Vector3 depth = Depth(other, out Vector3 apart);
+            if (depth.x <= 0 || depth.y <= 0 || depth.z <= 0) return;
+            if (depth.x <= depth.y && depth.x <= depth.z) transform.position += new Vector3(Math.Sign(apart.x) * depth.x, 0, 0);
+            else if (depth.y <= depth.z) transform.position += new Vector3(0, Math.Sign(apart.y) * depth.y, 0);
+            else transform.position += new Vector3(0, 0, Math.Sign(apart.z) * depth.z);
+        }
+
+        // How far the two world boxes overlap on each axis (negative: the gap), and the vector
+        // from other's centre to this one's.
+        Vector3 Depth(BoxCollider other, out Vector3 apart)
+        {
             Vector3 sa = transform.lossyScale, sb = other.transform.lossyScale;
             Vector3 ca = transform.position + Vector3.Scale(sa, center);
             Vector3 cb = other.transform.position + Vector3.Scale(sb, other.center);
             Vector3 ha = Vector3.Scale(sa, size) / 2, hb = Vector3.Scale(sb, other.size) / 2;
-            return Math.Abs(ca.x - cb.x) <= Math.Abs(ha.x) + Math.Abs(hb.x) + 1e-4f
-                && Math.Abs(ca.y - cb.y) <= Math.Abs(ha.y) + Math.Abs(hb.y) + 1e-4f
-                && Math.Abs(ca.z - cb.z) <= Math.Abs(ha.z) + Math.Abs(hb.z) + 1e-4f;
+            apart = ca - cb;
+            return new Vector3(Math.Abs(ha.x) + Math.Abs(hb.x) - Math.Abs(apart.x),
+                Math.Abs(ha.y) + Math.Abs(hb.y) - Math.Abs(apart.y), Math.Abs(ha.z) + Math.Abs(hb.z) - Math.Abs(apart.z));
         }
     }
 
