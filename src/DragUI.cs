@@ -41,9 +41,9 @@ public class DragUI : MonoBehaviour,IBeginDragHandler,IDragHandler,IEndDragHandl
         timer -= Time.deltaTime;
         if(timer<=0)
         {
-            // A Level of 0 means the cached cell is empty. So re-read the current parent before
-            // indexing the table with Level - 1.
-            if (OldParent.Level<=0)
+            // Re-reads the cell the bike stands in now, which a swap changes. While dragged, the
+            // bike hangs under the root, which has no GridData, so the cached cell is kept.
+            if (ItemImage.transform.parent.GetComponent<GridData>() != null)
             {
                 OldParent = ItemImage.transform.parent.GetComponent<GridData>();
             }

@@ -233,9 +233,15 @@ public class MainCanvas : MonoBehaviour
         hechengguang.Play();
     }
 
+    Coroutine shuangbeiCor;
     public void StartShuangbei()
     {
-        StartCoroutine(startShuangbei());
+        // A new start restarts the one countdown at 60.
+        if (shuangbeiCor != null)
+        {
+            StopCoroutine(shuangbeiCor);
+        }
+        shuangbeiCor = StartCoroutine(startShuangbei());
     }
 
     IEnumerator startShuangbei()

@@ -186,7 +186,9 @@ public class QieHuanCanvas : MonoBehaviour
     }
     /// <summary>
     /// Call after JieSuoCheLevel goes up. Only cells between the old and new unlock counts are
-    /// restyled. Before Start has run it does nothing, since Start builds everything from scratch.
+    /// restyled; the mark, the stats and the select buttons then follow SelectCheLevel, which an
+    /// unlock changes. Before Start has run it does nothing, since Start builds everything from
+    /// scratch.
     /// </summary>
     public void ResetPanel()
     {
@@ -211,5 +213,7 @@ public class QieHuanCanvas : MonoBehaviour
             }
             currentMaxLevel = PlayerPrefs.GetInt("JieSuoCheLevel");
         }
+        SetSelectImg(PlayerPrefs.GetInt("SelectCheLevel"));
+        ItemOnClick(PlayerPrefs.GetInt("SelectCheLevel"));
     }
 }

@@ -66,6 +66,9 @@ public class MainScreenTest : GameTest
         Assert.Equal("1", BikeLevel(1));
         Assert.Equal("2", BikeLevel(5));
         Assert.Equal("[che02]", Shown(Bike(5)));
+        Run("wait 5");
+        Assert.Equal("5", Shown(Bike(1) + "/Text"));
+        Assert.Equal("15", Shown(Bike(5) + "/Text"));
         Run("drag " + Bike(1) + " " + Cell(5));
         Assert.Equal("2", BikeLevel(1));
         Assert.Equal("1", BikeLevel(5));
@@ -165,7 +168,7 @@ public class MainScreenTest : GameTest
     [Fact]
     public void BikeSelectPicksOnlyUnlockedBikes()
     {
-        Saved(0, 0, 1, 2);
+        Saved(0, 0, 1, 2, 2);
         Start();
         Run("click " + Main + "Center_Tip/qiehuan");
         Assert.Equal("小白", Shown(Select + "Top_tip/Text"));
@@ -179,6 +182,13 @@ public class MainScreenTest : GameTest
         Assert.Equal("motuo02(Clone)", GameObject.Find("Parent").transform.GetChild(0).name);
         Run("click " + Select + "Down_Tip/closeBtn");
         Assert.Null(Shown(Select + "Top_tip/Text"));
+
+        // An unlock selects the new bike.
+        Run("drag " + Bike(1) + " " + Bike(0), "click " + Unlock + "CloseBtn", "click " + Main + "Center_Tip/qiehuan");
+        Assert.Equal("闪电", Shown(Select + "Top_tip/Text"));
+        Assert.Equal("[sp_select]", Shown(Select + "Down_Tip/scroll/Viewport/Content/2/select(Clone)"));
+        Assert.Null(Shown(Select + "Down_Tip/scroll/Viewport/Content/2/ditu"));
+        Assert.Equal("[btn_anniubg3]", Shown(Select + "Down_Tip/scroll/Viewport/Content/1/ditu"));
     }
 
     [Fact]

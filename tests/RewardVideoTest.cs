@@ -39,6 +39,8 @@ public class RewardVideoTest : GameTest
     {
         Saved(0, 0, 1, 3);
         Start();
+        // While the free one runs, the video's start restarts its countdown.
+        Run("click " + Main + "Down_Tip/erbei", "click UIRoot/ShuangBeiCanvas/bg/meirikaiqi", "wait 10");
         Assert.Contains(Watched, Run("click " + Main + "Down_Tip/erbei", "click UIRoot/ShuangBeiCanvas/bg/guanggaokaiqi", "wait 1.1"));
         Assert.Equal("16/s", Shown(Main + "Top_tip/jibi/right"));
         Assert.Equal("59", Shown(Main + "Down_Tip/erbei/mengceng/Text"));
