@@ -15,6 +15,9 @@ public static class GameData
     //题换值
     public static float GoldNum { set { Gold = value; } get { return Gold; } }
     public static float ZhuanshiNum { set { Zhuanshi = value; } get { return Zhuanshi; } }
+    // The level table's row for the saved GuankaLevel; levels beyond the table reuse the last row,
+    // as the track does.
+    public static int GuankaIndex { get { return Mathf.Min(PlayerPrefs.GetInt("GuankaLevel"), ReadData.instance.guanka_peizhi.Guanka.Count) - 1; } }
     //震动
     public static void ZhenDong()
     {
@@ -105,12 +108,12 @@ public static class GameData
     private static IList<int> GetGuankaQuanzhong()
     {
         // GuankaLevel is stored 1-based; a missing key reads 0 and gives index -1.
-        IList<int> quanzhong = ReadData.instance.guanka_peizhi.Guanka[PlayerPrefs.GetInt("GuankaLevel") - 1].quanzhong;
+        IList<int> quanzhong = ReadData.instance.guanka_peizhi.Guanka[GuankaIndex].quanzhong;
         return quanzhong;
     }
     private static IList<int> GetDaoJuzu()
     {
-        IList<int> quanzhong = ReadData.instance.guanka_peizhi.Guanka[PlayerPrefs.GetInt("GuankaLevel") - 1].daojuZu;
+        IList<int> quanzhong = ReadData.instance.guanka_peizhi.Guanka[GuankaIndex].daojuZu;
         
         return quanzhong;
     }

@@ -39,7 +39,7 @@ public class GameingCanvas : MonoBehaviour
         jindu = this.transform.Find("jindu").GetComponent<Slider>();
         guanka = jindu.transform.Find("guanka").Find("Text").GetComponent<Text>();
         // GuankaLevel is stored 1-based, so it must be at least 1 or this index underflows.
-        Setguanka(ReadData.instance.guanka_peizhi.Guanka[PlayerPrefs.GetInt("GuankaLevel") - 1].Level.ToString());
+        Setguanka(ReadData.instance.guanka_peizhi.Guanka[GameData.GuankaIndex].Level.ToString());
         wanchenglv = jindu.transform.Find("wanchenglv").Find("Text").GetComponent<Text>();
 
         paiming = jindu.transform.Find("paiming").GetComponent<Text>();
@@ -60,9 +60,9 @@ public class GameingCanvas : MonoBehaviour
 
         // The goal texts start with 0 achieved flips and collisions. Later updates are expected to
         // rewrite the full strings through the setters.
-        Setmubiaomingci("1.获得前" + ReadData.instance.guanka_peizhi.Guanka[PlayerPrefs.GetInt("GuankaLevel") - 1].paiming + "名");
-        Setmubiaokongfan("2.空翻加速0/" + ReadData.instance.guanka_peizhi.Guanka[PlayerPrefs.GetInt("GuankaLevel") - 1].kongfan + "次");
-        Setmubiaozhunagdao("3.撞到对手0/" + ReadData.instance.guanka_peizhi.Guanka[PlayerPrefs.GetInt("GuankaLevel") - 1].zhuangji + "次");
+        Setmubiaomingci("1.获得前" + ReadData.instance.guanka_peizhi.Guanka[GameData.GuankaIndex].paiming + "名");
+        Setmubiaokongfan("2.空翻加速0/" + ReadData.instance.guanka_peizhi.Guanka[GameData.GuankaIndex].kongfan + "次");
+        Setmubiaozhunagdao("3.撞到对手0/" + ReadData.instance.guanka_peizhi.Guanka[GameData.GuankaIndex].zhuangji + "次");
 
         // The swipe hint hides after 3 seconds.
         StartCoroutine(StartHide());

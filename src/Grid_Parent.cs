@@ -118,6 +118,7 @@ public class Grid_Parent : MonoBehaviour
     {
         for (int i = 0; i < guangquanList.Count; i++)
         {
+            if (guangquanList[i] == null) continue;
             guangquanList[i].gameObject.SetActive(false);
         }
     }
@@ -126,6 +127,7 @@ public class Grid_Parent : MonoBehaviour
     {
         for (int i = 0; i < Levels.Count; i++)
         {
+            if (guangquanList[i] == null) continue;
             if (Levels[i].Level == level)
             {
                 if (guangquanList[i] != tr)

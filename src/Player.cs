@@ -63,7 +63,7 @@ public class Player : PlayerBase
         etcPad.onTouchUp.AddListener(Stop_Move);
         // Track length is the per-level length multiplier times 275.4319; GuankaLevel is 1-based,
         // so it must be at least 1.
-        SaiDaoLength = 275.4319f * ReadData.instance.guanka_peizhi.Guanka[PlayerPrefs.GetInt("GuankaLevel") - 1].length;
+        SaiDaoLength = 275.4319f * ReadData.instance.guanka_peizhi.Guanka[GameData.GuankaIndex].length;
     }
    
     void Zhuanxiang(Vector2 v)
@@ -217,7 +217,7 @@ public class Player : PlayerBase
     {
         base.SuccessSaiPao();
         SoundManager.Instance.PlayAudioSource("烟花音效");
-        mubiaoPaiming = ReadData.instance.guanka_peizhi.Guanka[PlayerPrefs.GetInt("GuankaLevel") - 1].paiming;
+        mubiaoPaiming = ReadData.instance.guanka_peizhi.Guanka[GameData.GuankaIndex].paiming;
         if (SaiDaoManager.instance.GetPaiming(transform.name, this) <= mubiaoPaiming)
         {
             // Unlocks the next level; mubiaoPaiming keeps the raced level's goal for the display

@@ -231,14 +231,14 @@ public class PlayerBase : MonoBehaviour
         {
             // GuankaLevel in PlayerPrefs is 1-based like level; the goal turns green and the
             // manager flag is set once the ram count reaches the level's zhuangji.
-            if (zhuangjidiren >= ReadData.instance.guanka_peizhi.Guanka[PlayerPrefs.GetInt("GuankaLevel") - 1].zhuangji)
+            if (zhuangjidiren >= ReadData.instance.guanka_peizhi.Guanka[GameData.GuankaIndex].zhuangji)
             {
-                GameingCanvas.instance.Setmubiaozhunagdao("<color=green>3.撞到敌人" + zhuangjidiren + "/" + ReadData.instance.guanka_peizhi.Guanka[PlayerPrefs.GetInt("GuankaLevel") - 1].zhuangji + "次</color>");
+                GameingCanvas.instance.Setmubiaozhunagdao("<color=green>3.撞到敌人" + zhuangjidiren + "/" + ReadData.instance.guanka_peizhi.Guanka[GameData.GuankaIndex].zhuangji + "次</color>");
                 SaiDaoManager.instance.zhuangdao = true;
             }
             else
             {
-                GameingCanvas.instance.Setmubiaozhunagdao("3.撞到敌人" + zhuangjidiren + "/" + ReadData.instance.guanka_peizhi.Guanka[PlayerPrefs.GetInt("GuankaLevel") - 1].zhuangji + "次");
+                GameingCanvas.instance.Setmubiaozhunagdao("3.撞到敌人" + zhuangjidiren + "/" + ReadData.instance.guanka_peizhi.Guanka[GameData.GuankaIndex].zhuangji + "次");
             }
         }
     
@@ -262,14 +262,14 @@ public class PlayerBase : MonoBehaviour
                 if (transform.name.Equals("Player"))
                 {
                     kongzhongfanzhuan += 1;
-                    if (kongzhongfanzhuan >= ReadData.instance.guanka_peizhi.Guanka[PlayerPrefs.GetInt("GuankaLevel") - 1].kongfan)
+                    if (kongzhongfanzhuan >= ReadData.instance.guanka_peizhi.Guanka[GameData.GuankaIndex].kongfan)
                     {
-                        GameingCanvas.instance.Setmubiaokongfan("<color=green>2.空翻加速" + kongzhongfanzhuan + "/" + ReadData.instance.guanka_peizhi.Guanka[PlayerPrefs.GetInt("GuankaLevel") - 1].kongfan + "次</color>");
+                        GameingCanvas.instance.Setmubiaokongfan("<color=green>2.空翻加速" + kongzhongfanzhuan + "/" + ReadData.instance.guanka_peizhi.Guanka[GameData.GuankaIndex].kongfan + "次</color>");
                         SaiDaoManager.instance.fanzhuan = true;
                     }
                     else
                     {
-                        GameingCanvas.instance.Setmubiaokongfan("2.空翻加速" + kongzhongfanzhuan + "/" + ReadData.instance.guanka_peizhi.Guanka[PlayerPrefs.GetInt("GuankaLevel") - 1].kongfan + "次");
+                        GameingCanvas.instance.Setmubiaokongfan("2.空翻加速" + kongzhongfanzhuan + "/" + ReadData.instance.guanka_peizhi.Guanka[GameData.GuankaIndex].kongfan + "次");
                     }
                 }
                 animator.SetTrigger("Roll_fall");
@@ -387,8 +387,8 @@ public class PlayerBase : MonoBehaviour
 
     /// <summary>
     /// Called on hitting a ramp. AI riders roll their flip chance here from kongfanjilv as a
-    /// percentage. Any running boost or burst is cancelled so launch speed comes from the capped
-    /// value.
+    /// percentage. Any running boost or burst is cancelled, which restores the table speed, so
+    /// launch speed comes from the capped value.
     /// </summary>
     public void Start_Up_Move(Transform tr)
     {
@@ -459,7 +459,7 @@ public class PlayerBase : MonoBehaviour
     {
         if (jiasucor!=null)
         {
-            StopCoroutine(jiasucor);
+            Stopjiasucor();
         }
         IsSuccessSaiPao = true;
         StartCoroutine(LerpRotate());
@@ -485,6 +485,7 @@ public class PlayerBase : MonoBehaviour
         if (jiasucor!=null)
         {
             StopCoroutine(jiasucor);
+            Speed = ReadData.instance.zixingche_Res.ZiXingChe_Res[level - 1].Speed;
         }
         IsJiSuTimer = false;
     }
@@ -507,13 +508,13 @@ public class PlayerBase : MonoBehaviour
         }
         bool enter = true;
         float timer = 0;
-        // Dijian uses the deltaTime of the first frame only, so the decay per frame is fixed;
-        // frame rate changes the decay time. JiaSutimer of 0 divides by zero.
-        float Dijian = ReadData.instance.zixingche_Res.ZiXingChe_Res[level - 1].Speed * 0.2f / ReadData.instance.zixingche_Res.ZiXingChe_Res[level - 1].JiaSutimer * Time.deltaTime;
+        // Dijian is the decay per second, scaled by each frame's deltaTime, so the decay time does
+        // not depend on the frame rate. JiaSutimer of 0 divides by zero.
+        float Dijian = ReadData.instance.zixingche_Res.ZiXingChe_Res[level - 1].Speed * 0.2f / ReadData.instance.zixingche_Res.ZiXingChe_Res[level - 1].JiaSutimer;
         while (enter)
         {
             timer += Time.deltaTime;
-            Speed -= Dijian;
+            Speed -= Dijian * Time.deltaTime;
             if (Speed <= ReadData.instance.zixingche_Res.ZiXingChe_Res[level - 1].Speed)
             {
                 Speed = ReadData.instance.zixingche_Res.ZiXingChe_Res[level - 1].Speed;

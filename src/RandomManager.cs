@@ -10,10 +10,10 @@ public class RandomManager
     public static bool GetBaiFenbiRandom(int r)
     {
         bool success = false;
-        // The int overload excludes the upper bound, so x is 0 to 100 and r = 50 succeeds 51 times
-        // in 101.
-        int x = Random.Range(0,100+1);
-        if (r>=x)
+        // The int overload excludes the upper bound, so x is 0 to 99 and r = 50 succeeds 50 times
+        // in 100; r = 0 never succeeds.
+        int x = Random.Range(0,100);
+        if (r>x)
         {
             success = true;
         }

@@ -93,7 +93,7 @@ public class SaiDaoManager : MonoBehaviour
                 }
                 if (isok)
                 {
-                    CreateEnemy(ReadData.instance.guanka_peizhi.Guanka[PlayerPrefs.GetInt("GuankaLevel") - 1].levels[i], pos, "Enemy_" + i);
+                    CreateEnemy(ReadData.instance.guanka_peizhi.Guanka[GameData.GuankaIndex].levels[i], pos, "Enemy_" + i);
                     // Setting the count past 100 ends the retry loop once a rival is placed.
                     currentCount = 101;
                 }

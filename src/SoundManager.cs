@@ -19,7 +19,7 @@ public class SoundManager : MonoBehaviour
     }
     public AudioSource audiosource;
     public AudioClip clip;
-    Dictionary<string, AudioClip> SoundDic;
+    Dictionary<string, AudioClip> SoundDic = new Dictionary<string, AudioClip>();
     void Awake()
     {
         instance = this;
@@ -34,8 +34,8 @@ public class SoundManager : MonoBehaviour
     }
     void Start()
     {
-        // The cache is created in Start, not Awake, so a PlayAudioSource call made before this
-        // object's Start would hit a null dictionary.
+        // The cache exists from creation, so a PlayAudioSource call made before this object's Start
+        // works; Start empties it, and a clip cached before then is loaded again.
         SoundDic = new Dictionary<string, AudioClip>();
     }
     public void PlayAudioSource(string AudioSourceName)

@@ -31,6 +31,18 @@ public class RaceTest : GameTest
         Assert.Matches("^[0-9]%$", Shown(Hud + "jindu/wanchenglv/Text"));
     }
 
+    // A level past the table's last races on the last row: its track, its rivals and its goals.
+    [Fact]
+    public void ALevelPastTheTableRacesOnTheLastRow()
+    {
+        Saved(0, 0, 31, 1);
+        Start(7);
+        Run("click " + StartGame);
+        Assert.NotNull(GameObject.Find("GuankaLevel30"));
+        Assert.Equal(7, Engine.Roots.Count(go => go.name.StartsWith("Enemy_")));
+        Assert.Equal("1.获得前1名", Shown(Hud + "bg/mingci"));
+    }
+
     // 5th is level 1's goal, though not level 2's: the race is judged by the level raced.
     [Fact]
     public void HoldingThePadRidesALevelOneRaceToItsResult()
@@ -80,6 +92,37 @@ public class RaceTest : GameTest
         Run("wait 1");
         Assert.True(GameManager.instance.pl.currentSpeed < 15);
         Assert.True(Player.position.z > z);
+    }
+
+    // Ramps and the finish cut a boost pad's push short: the bike's own speed comes back, and a
+    // finished rider brakes to a stop.
+    [Fact]
+    public void ABoostCutShortByARampOrTheFinishEndsAtTheBikesSpeed()
+    {
+        Saved(0, 0, 1, 1);
+        Start(7);
+        Run("click " + StartGame, "press " + Pad, "move 150", "wait 1", "release");
+        PlayerBase player = GameManager.instance.pl;
+        Items("daojuzu2", Player.position.z + 3);
+        Items("daojuzu3", Player.position.z + 8);
+        Run("wait 0.5");
+        Assert.True(player.transform.position.y > 0.1f);
+        Run("wait 3");
+        Assert.Equal(20, player.Speed);
+
+        float finish = GameObject.Find("Zhongdian").transform.position.z;
+        Player.position = new Vector3(3, 0, finish - 8);
+        Items("daojuzu2", finish - 5);
+        Run("press " + Pad, "wait 0.5");
+        Assert.True(player.IsSuccessSaiPao);
+        Run("wait 4");
+        Assert.Equal(0, player.currentSpeed);
+    }
+
+    // The item group at z on the track's middle, with its right-hand piece at x = 3.
+    static void Items(string name, float z)
+    {
+        Object.Instantiate(Resources.Load<GameObject>("Perfab/Daojuzu/" + name)).transform.position = new Vector3(0, 0, z);
     }
 
     [Fact]

@@ -143,6 +143,7 @@ namespace UnityEngine
         public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
         public static float Sin(float f) { return (float)Math.Sin(f); }
         public static float Abs(float f) { return Math.Abs(f); }
+        public static int Min(int a, int b) { return Math.Min(a, b); }
         public static float Clamp01(float f) { return f < 0 ? 0 : f > 1 ? 1 : f; }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
     }
