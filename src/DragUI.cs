@@ -197,14 +197,14 @@ public class DragUI : MonoBehaviour,IBeginDragHandler,IDragHandler,IEndDragHandl
                     {
                         // Child 1 is the bike image of the occupied target. It moves to the source
                         // cell while the dragged image takes its place, so both levels are
-                        // exchanged through mberfore.
+                        // exchanged through mbefore.
                         Transform GridChild = mGridData.transform.GetChild(1);
                         GridChild.transform.SetParent(OldParent.transform);
                         GridChild.transform.SetAsLastSibling();
                         GridChild.GetComponent<RectTransform>().offsetMax = new Vector2(8, 65);
                         GridChild.GetComponent<RectTransform>().offsetMin = new Vector2(0, -1.8f);
 
-                        int mberfore = mGridData.Level;
+                        int mbefore = mGridData.Level;
 
                         mGridData.Level = OldParent.Level;
 
@@ -214,7 +214,7 @@ public class DragUI : MonoBehaviour,IBeginDragHandler,IDragHandler,IEndDragHandl
                         ItemImage.rectTransform.offsetMax = new Vector2(8, 65);
                         ItemImage.rectTransform.offsetMin = new Vector2(0, -1.8f);
 
-                        OldParent.Level = mberfore;
+                        OldParent.Level = mbefore;
                     }
 
             
@@ -294,7 +294,7 @@ public class DragUI : MonoBehaviour,IBeginDragHandler,IDragHandler,IEndDragHandl
                     GridChild.GetComponent<RectTransform>().offsetMax = new Vector2(8, 65);
                     GridChild.GetComponent<RectTransform>().offsetMin = new Vector2(0, -1.8f);
 
-                    int mberfore = mGridData.Level;
+                    int mbefore = mGridData.Level;
                     mGridData.Level = OldParent.Level;
 
                     ItemImage.transform.SetParent(GridParent);
@@ -303,7 +303,7 @@ public class DragUI : MonoBehaviour,IBeginDragHandler,IDragHandler,IEndDragHandl
                     ItemImage.rectTransform.offsetMax = new Vector2(8, 65);
                     ItemImage.rectTransform.offsetMin = new Vector2(0, -1.8f);
 
-                    OldParent.Level = mberfore;
+                    OldParent.Level = mbefore;
                 }
 
             }

@@ -46,13 +46,13 @@ using UnityEngine;
     {
         // Random.Range(0, 3) with ints gives 0, 1 or 2, so left, right and straight are equally
         // likely.
-        float randeom = Random.Range(0, 3);
-        if (randeom == 0)
+        float random = Random.Range(0, 3);
+        if (random == 0)
         {
             min = -3;
             max = 0;
         }
-        else if (randeom == 1)
+        else if (random == 1)
         {
             min = 0;
             max = 3;

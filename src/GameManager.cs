@@ -88,7 +88,7 @@ public class GameManager : MonoBehaviour
     /// </summary>
     /// <param name="tr"></param>
     /// <param name="index"></param>
-    public void SetMaterion(Transform tr,int index)
+    public void SetMaterial(Transform tr,int index)
     {
         Transform[] trs = tr.GetComponentsInChildren<Transform>();
         Transform tr_1 = null;
@@ -135,6 +135,6 @@ public class GameManager : MonoBehaviour
         prefab.transform.position = new Vector3(-0.1f, 8.88f, -11.95f);
         prefab.transform.rotation = Quaternion.Euler(-31.12f, 15.752f, 1.44f);
 
-        instance.SetMaterion(prefab.transform, 2);
+        instance.SetMaterial(prefab.transform, 2);
     }
 }

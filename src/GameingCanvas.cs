@@ -20,7 +20,7 @@ public class GameingCanvas : MonoBehaviour
     Button SetBtn;
     Text mubiaomingci;
     Text mubiaokongfan;
-    Text mubiaozhunagdao;
+    Text mubiaozhuangdao;
     public static GameingCanvas instance;
     Animator kongfan;
 
@@ -56,13 +56,13 @@ public class GameingCanvas : MonoBehaviour
         Transform bg = this.transform.Find("bg");
         mubiaomingci = bg.Find("mingci").GetComponent<Text>();
         mubiaokongfan = bg.Find("kongfan").GetComponent<Text>();
-        mubiaozhunagdao = bg.Find("zhuangdao").GetComponent<Text>();
+        mubiaozhuangdao = bg.Find("zhuangdao").GetComponent<Text>();
 
         // The goal texts start with 0 achieved flips and collisions. Later updates are expected to
         // rewrite the full strings through the setters.
         Setmubiaomingci("1.获得前" + ReadData.instance.guanka_peizhi.Guanka[GameData.GuankaIndex].paiming + "名");
         Setmubiaokongfan("2.空翻加速0/" + ReadData.instance.guanka_peizhi.Guanka[GameData.GuankaIndex].kongfan + "次");
-        Setmubiaozhunagdao("3.撞到对手0/" + ReadData.instance.guanka_peizhi.Guanka[GameData.GuankaIndex].zhuangji + "次");
+        Setmubiaozhuangdao("3.撞到对手0/" + ReadData.instance.guanka_peizhi.Guanka[GameData.GuankaIndex].zhuangji + "次");
 
         // The swipe hint hides after 3 seconds.
         StartCoroutine(StartHide());
@@ -107,9 +107,9 @@ public class GameingCanvas : MonoBehaviour
         }       
     }
 
-    public void Setmubiaozhunagdao(string str)
+    public void Setmubiaozhuangdao(string str)
     {
-        mubiaozhunagdao.text = str;
+        mubiaozhuangdao.text = str;
     }
 
     void SetBtn_Onclick()

@@ -103,7 +103,7 @@ public class Grid_Parent : MonoBehaviour
                     }
                 }
             }
-            MainCanvas.instance.SetSecondAddGoletext(GameData.LongNumToStr(goldNum) + "/s");
+            MainCanvas.instance.SetSecondAddGoldText(GameData.LongNumToStr(goldNum) + "/s");
 
             GameData.AddGold(goldNum);
             // Reset to 1 rather than adding 1, so leftover frame time is dropped and long frames

@@ -20,23 +20,23 @@ public class JieSuoCanvas : MonoBehaviour
     void Start()
     {
         instance = this;
-        Transform Contect = transform.Find("center");
+        Transform center = transform.Find("center");
         //关闭页面
-        Contect.Find("CloseBtn").GetComponent<Button>().onClick.AddListener(() =>
+        center.Find("CloseBtn").GetComponent<Button>().onClick.AddListener(() =>
         {
             // Closing still pays the single diamond reward before hiding.
             GetShuangbeizhuanshi();
         });
         //车
-        CheImg = Contect.Find("che").GetComponent<Image>();
+        CheImg = center.Find("che").GetComponent<Image>();
         //车名字
         cheName = CheImg.transform.GetChild(0).GetComponent<Text>();
         //速度
-        suduText = Contect.Find("sudu").GetChild(0).GetComponent<Text>();
+        suduText = center.Find("sudu").GetChild(0).GetComponent<Text>();
         //操控
-        caokongText = Contect.Find("caokong").GetChild(0).GetComponent<Text>();
+        caokongText = center.Find("caokong").GetChild(0).GetComponent<Text>();
         //双倍奖励
-        Contect.Find("shuangbeiBtn").GetComponent<Button>().onClick.AddListener(() =>
+        center.Find("shuangbeiBtn").GetComponent<Button>().onClick.AddListener(() =>
         {
             Umeng.Analytics.Event("ShuanbeiZhuanshiChick");
             // Ads are requested only on Android or iOS; elsewhere the double button does nothing.
@@ -47,7 +47,7 @@ public class JieSuoCanvas : MonoBehaviour
             }
         });
         //领取奖励，增加钻石
-        zuanshiText = Contect.Find("zuanshi").GetChild(0).GetComponent<Text>();
+        zuanshiText = center.Find("zuanshi").GetChild(0).GetComponent<Text>();
 
         this.gameObject.SetActive(false);
     }

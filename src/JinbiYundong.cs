@@ -10,9 +10,9 @@ public class JinbiYundong : MonoBehaviour
 
     public void Startyundong(Transform tr)
     {
-        StartCoroutine(startyudong(tr));
+        StartCoroutine(startyundong(tr));
     }
-    IEnumerator startyudong(Transform tr)
+    IEnumerator startyundong(Transform tr)
     {
         bool flag=true;
         float timer = 0;

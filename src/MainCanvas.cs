@@ -415,7 +415,7 @@ public class MainCanvas : MonoBehaviour
 
     }
 
-    public void SetSecondAddGoletext(string str)
+    public void SetSecondAddGoldText(string str)
     {
         rightText.text = str;
     }

@@ -25,7 +25,7 @@ public class Player : PlayerBase
     void Start()
     {
         base.Start();
-        GameManager.instance.SetMaterion(transform, 2);
+        GameManager.instance.SetMaterial(transform, 2);
         GoldNum = 0;
         if(transform.Find("LunTaiYin")==null)
         {
@@ -204,9 +204,9 @@ public class Player : PlayerBase
         }
         // Detaching the pad stops input from moving the wrecked car.
         etcPad.axisX.directTransform = null;
-        StartCoroutine(StartFuHUo());
+        StartCoroutine(StartFuHuo());
     }
-    IEnumerator StartFuHUo()
+    IEnumerator StartFuHuo()
     {
         yield return new WaitForSeconds(1f);
         SaiDaoManager.instance.SetFuHuoCanvas(true);

@@ -15,8 +15,8 @@ public class PlayerBase : MonoBehaviour
     protected bool IsKongzhong;
     private bool IsPressDown;
     public  bool IsDie;
-    bool JiaShu;
-    private bool JianShu;
+    bool JiaSu;
+    private bool JianSu;
     float KongzhongHeight;
     public int kongzhongfanzhuan { get; private set; }
     public float kongzhongTimer;
@@ -96,7 +96,7 @@ public class PlayerBase : MonoBehaviour
         // The decrement before and after the add keeps currentSpeed from drifting more than one
         // step above Speed. With Speed 20, currentSpeed 20.2 drops to 19.8, then rises to 20.2,
         // then ends at 19.8.
-        if (JiaShu && !IsKongzhong && !IsSuccessSaiPao)
+        if (JiaSu && !IsKongzhong && !IsSuccessSaiPao)
         {
             if (currentSpeed > Speed)
             {
@@ -110,7 +110,7 @@ public class PlayerBase : MonoBehaviour
         }
         // A boost or post-flip burst overrides braking, so releasing input during either does not
         // slow the rider.
-        if (JianShu && !IsKongzhong && !IsJiSuTimer&&!PokongXiaoguo)
+        if (JianSu && !IsKongzhong && !IsJiSuTimer&&!PokongXiaoguo)
         {
             currentSpeed -= Speed * 0.01f;
             if (currentSpeed < 0)
@@ -233,12 +233,12 @@ public class PlayerBase : MonoBehaviour
             // manager flag is set once the ram count reaches the level's zhuangji.
             if (zhuangjidiren >= ReadData.instance.guanka_peizhi.Guanka[GameData.GuankaIndex].zhuangji)
             {
-                GameingCanvas.instance.Setmubiaozhunagdao("<color=green>3.撞到敌人" + zhuangjidiren + "/" + ReadData.instance.guanka_peizhi.Guanka[GameData.GuankaIndex].zhuangji + "次</color>");
+                GameingCanvas.instance.Setmubiaozhuangdao("<color=green>3.撞到敌人" + zhuangjidiren + "/" + ReadData.instance.guanka_peizhi.Guanka[GameData.GuankaIndex].zhuangji + "次</color>");
                 SaiDaoManager.instance.zhuangdao = true;
             }
             else
             {
-                GameingCanvas.instance.Setmubiaozhunagdao("3.撞到敌人" + zhuangjidiren + "/" + ReadData.instance.guanka_peizhi.Guanka[GameData.GuankaIndex].zhuangji + "次");
+                GameingCanvas.instance.Setmubiaozhuangdao("3.撞到敌人" + zhuangjidiren + "/" + ReadData.instance.guanka_peizhi.Guanka[GameData.GuankaIndex].zhuangji + "次");
             }
         }
     
@@ -334,17 +334,17 @@ public class PlayerBase : MonoBehaviour
     /// </summary>
     private IEnumerator LerpRotate()
     {
-        Quaternion targetAngels = Quaternion.Euler(0, 0, 0);
+        Quaternion targetAngles = Quaternion.Euler(0, 0, 0);
         bool enter = true;
         float target = 0;
         while (enter)
         {
             target += 5*Time.deltaTime;
-            transform.rotation = Quaternion.Slerp(transform.rotation, targetAngels, target * Time.deltaTime);
+            transform.rotation = Quaternion.Slerp(transform.rotation, targetAngles, target * Time.deltaTime);
             transform.position = new Vector3(transform.position.x, 0, transform.position.z);
-            if (Quaternion.Angle(targetAngels, transform.rotation) < 1)
+            if (Quaternion.Angle(targetAngles, transform.rotation) < 1)
             {
-                transform.rotation = targetAngels;
+                transform.rotation = targetAngles;
                 enter = false;
             }
             yield return null;
@@ -360,14 +360,14 @@ public class PlayerBase : MonoBehaviour
             return;
         }
         IsPressDown = true;
-        JiaShu = true;
-        JianShu = false;
+        JiaSu = true;
+        JianSu = false;
     }
     public void Stop_Move()
     {
         IsPressDown = false;
-        JianShu = true;
-        JiaShu = false;
+        JianSu = true;
+        JiaSu = false;
     }
     public virtual void Die()
     {
@@ -478,7 +478,7 @@ public class PlayerBase : MonoBehaviour
         {
             StopCoroutine(jiasucor);
         }
-        jiasucor = StartCoroutine(ForWord_JiaSu());
+        jiasucor = StartCoroutine(Forward_JiaSu());
     }
     private void Stopjiasucor()
     {
@@ -489,7 +489,7 @@ public class PlayerBase : MonoBehaviour
         }
         IsJiSuTimer = false;
     }
-    private IEnumerator ForWord_JiaSu()
+    private IEnumerator Forward_JiaSu()
     {
         IsJiSuTimer = true;
         if (transform.transform.name == "Player")

@@ -204,7 +204,7 @@ public class SaiDaoManager : MonoBehaviour
             }
             if (level == 2)
             {
-                TongGuanScript.NueYouXiaoCheng_tongguan();
+                TongGuanScript.LueYouXiaoCheng_tongguan();
             }
             if (level == 3)
             {
@@ -310,7 +310,7 @@ public class SaiDaoManager : MonoBehaviour
         pfb.tag = "Enemy";
         // The int Random.Range excludes the max, so the texture index is 1 to 5. The player's
         // texture is left unchanged here.
-        GameManager.instance.SetMaterion(pfb.transform, UnityEngine.Random.Range(1, 6));
+        GameManager.instance.SetMaterial(pfb.transform, UnityEngine.Random.Range(1, 6));
     }
 
     /// <summary>

@@ -30,7 +30,7 @@ public class TongGuanCanvas : MonoBehaviour
         xingxing3.sprite = ShowXingxing;
         TopImage.sprite = Resources.Load<Sprite>("UIImage/gongguanTop3");
     }
-    public void NueYouXiaoCheng_tongguan()
+    public void LueYouXiaoCheng_tongguan()
     {
         xingxing1.sprite = ShowXingxing;
         xingxing2.sprite = ShowXingxing;
