@@ -105,30 +105,30 @@ public class EndGamePanelCanVas : MonoBehaviour
 
         // sp_xingxing1 is the lit star and sp_xingxing2 the unlit one, going by how the star
         // counts assign them.
-        Sprite image2 = Resources.Load<Sprite>("UIImage/sp_xingxing1");
-        Sprite image1 = Resources.Load<Sprite>("UIImage/sp_xingxing2");
+        Sprite showXingxing = Resources.Load<Sprite>("UIImage/sp_xingxing1");
+        Sprite hideXingxing = Resources.Load<Sprite>("UIImage/sp_xingxing2");
         if (xingxing
             ==1)
         {
-            Image1.sprite= image2;
-            Image2.sprite = image1;
-            Image3.sprite = image1;
+            Image1.sprite= showXingxing;
+            Image2.sprite = hideXingxing;
+            Image3.sprite = hideXingxing;
 
             miaosu.text = "完成目标";
         }
         if (xingxing == 2)
         {
-            Image1.sprite = image2;
-            Image2.sprite = image2;
-            Image3.sprite = image1;
+            Image1.sprite = showXingxing;
+            Image2.sprite = showXingxing;
+            Image3.sprite = hideXingxing;
 
             miaosu.text = "略有小成(+25%)";
         }
         if (xingxing == 3)
         {
-            Image1.sprite = image2;
-            Image2.sprite = image2;
-            Image3.sprite = image2;
+            Image1.sprite = showXingxing;
+            Image2.sprite = showXingxing;
+            Image3.sprite = showXingxing;
 
             miaosu.text = "完美通关(+50%)";
         }

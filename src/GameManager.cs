@@ -91,20 +91,20 @@ public class GameManager : MonoBehaviour
     public void SetMaterial(Transform tr,int index)
     {
         Transform[] trs = tr.GetComponentsInChildren<Transform>();
-        Transform tr_1 = null;
+        Transform object001 = null;
         for (int i = 0; i < trs.Length; i++)
         {
             if (trs[i].name== "Object001")
             {
-                tr_1 = trs[i];
+                object001 = trs[i];
                 break;
             }
         }
-        if (tr_1!=null)
+        if (object001!=null)
         {
             // The texture loaded is "jiaose_0" + index, so index must be a single digit. Reading
             // .material creates a per-renderer copy of the material.
-            tr_1.GetComponent<SkinnedMeshRenderer>().material.mainTexture = Resources.Load<Texture>("Perfab/material/jiaose_0" + index);
+            object001.GetComponent<SkinnedMeshRenderer>().material.mainTexture = Resources.Load<Texture>("Perfab/material/jiaose_0" + index);
         }
     }
 

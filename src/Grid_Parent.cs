@@ -24,12 +24,12 @@ public class Grid_Parent : MonoBehaviour
     {
         //识别横竖屏
         GridLayoutGroup grid = transform.GetComponent<GridLayoutGroup>();
-        var rectWidth = GetComponent<RectTransform>().rect;
+        var rect = GetComponent<RectTransform>().rect;
         // Spacing and cell size are scaled from the rect, so the layout adapts to either
         // orientation: 43 width units hold four cells of 10 plus three gaps of 1; 32 height units
         // hold three rows of 10 plus two gaps.
-        float w = rectWidth.width / 43;
-        float h = rectWidth.height / 32;
+        float w = rect.width / 43;
+        float h = rect.height / 32;
         grid.spacing = new Vector2(w, h);
         grid.cellSize = new Vector2(w * 10, h * 10);
 

@@ -429,19 +429,19 @@ public class MainCanvas : MonoBehaviour
         //区间范围在下面，刷新数据的范围，如果刷新是最大的车辆级别和最小的车辆级别，则刷在中间
         int tempLength = 5;//长度
         int tempType = 2;//范围
-        int lingshi = PlayerPrefs.GetInt("JieSuoCheLevel");
+        int jiesuoLevel = PlayerPrefs.GetInt("JieSuoCheLevel");
 
-        if (lingshi <= tempType + 1)
+        if (jiesuoLevel <= tempType + 1)
         {
             GouMaiIndex = 1;
         }
-        else if (lingshi > tempLength)
+        else if (jiesuoLevel > tempLength)
         {
-            GouMaiIndex = UnityEngine.Random.Range(lingshi - tempLength, lingshi - tempType);
+            GouMaiIndex = UnityEngine.Random.Range(jiesuoLevel - tempLength, jiesuoLevel - tempType);
         }
         else
         {
-            GouMaiIndex = UnityEngine.Random.Range(1, lingshi - tempType);
+            GouMaiIndex = UnityEngine.Random.Range(1, jiesuoLevel - tempType);
         }
 
 

@@ -11,7 +11,7 @@ public class Player : PlayerBase
 {
     Camera cam;
     ETCTouchPad etcPad;
-    Vector3 v;
+    Vector3 camOffset;
     float SaiDaoLength;
     float x;
     float old_x;
@@ -41,22 +41,22 @@ public class Player : PlayerBase
             LunTaiYin = transform.Find("LunTaiYin").gameObject;
         }
         LunTaiYin.gameObject.SetActive(false);
-        GameObject yun = Resources.Load<GameObject>("Perfab/Qiche/SuDuXian");      
+        GameObject suduxian = Resources.Load<GameObject>("Perfab/Qiche/SuDuXian");      
         GameObject pk = Resources.Load<GameObject>("Perfab/Qiche/PoKong");
         GameObject pokongObj = Instantiate<GameObject>(pk);
         pokongPs = pokongObj.GetComponent<ParticleSystem>();
-        GameObject _yun = Instantiate<GameObject>(yun);
-        suduPs = _yun.GetComponent<ParticleSystem>();
+        GameObject suduxianObj = Instantiate<GameObject>(suduxian);
+        suduPs = suduxianObj.GetComponent<ParticleSystem>();
         suduPs.transform.SetParent(transform);
         suduPs.transform.localPosition =new Vector3( 0.01f,0.083f,-0.224f);
         suduPs.transform.rotation = Quaternion.Euler(180, 0, 0);
         suduPs.transform.localScale = Vector3.one;
         suduPs.gameObject.SetActive(false);
         cam = GameObject.Find("Main Camera").GetComponent<Camera>();
-        // The fixed offset v taken here is kept for the whole race; the camera then tracks the car
-        // at that offset.
+        // The fixed offset camOffset taken here is kept for the whole race; the camera then tracks
+        // the car at that offset.
         cam.transform.position = new Vector3(transform.position.x + 0.5f, cam.transform.position.y, transform.position.z - 8);
-        v = transform.position - cam.transform.position;
+        camOffset = transform.position - cam.transform.position;
         etcPad=GameObject.Find("UIRoot").transform.Find("EasyTouchControlsCanvas").GetChild(0).GetComponent<ETCTouchPad>();
         etcPad.onTouchStart.AddListener(Start_Move);
         etcPad.onMove.AddListener(Zhuanxiang);
@@ -165,8 +165,8 @@ public class Player : PlayerBase
                 {
                     // The camera first eases back to the normal offset, then orbits once within
                     // 0.1 of it.
-                    cam.transform.position = Vector3.Lerp(cam.transform.position, transform.position - this.v, 2 * Time.deltaTime);
-                    if (Vector3.Distance(cam.transform.position, transform.position - this.v) < 0.1f)
+                    cam.transform.position = Vector3.Lerp(cam.transform.position, transform.position - camOffset, 2 * Time.deltaTime);
+                    if (Vector3.Distance(cam.transform.position, transform.position - camOffset) < 0.1f)
                     {
                         isStartLerp = true;
                     }
@@ -183,12 +183,12 @@ public class Player : PlayerBase
             else
             {
                 // While still slowing, the camera sits at 1.5 times the usual offset.
-                cam.transform.position = transform.position - this.v * 1.5f;
+                cam.transform.position = transform.position - camOffset * 1.5f;
             }   
         }
         else
         {
-            cam.transform.position = transform.position - v;
+            cam.transform.position = transform.position - camOffset;
         }
     }
 

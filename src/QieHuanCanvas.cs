@@ -64,22 +64,22 @@ public class QieHuanCanvas : MonoBehaviour
             SetEnable(false);
         });
         Grid = DownTip.GetChild(1).GetChild(0).GetChild(0);
-        GameObject iem = Resources.Load<GameObject>("Perfab/UI/qiehuanItem");
+        GameObject itemPrefab = Resources.Load<GameObject>("Perfab/UI/qiehuanItem");
         RectTransform gridrect = Grid.GetComponent<RectTransform>();
         GameObject select = Resources.Load<GameObject>("Perfab/UI/select");
         SelectImg = Instantiate(select).transform;
         SelectImg.gameObject.SetActive(false);
         // The grid holds two rows, so its width comes from the number of columns, rounded up: 7
         // bikes give 4 columns, 824 units wide.
-        int height = (int)(Mathf.Ceil(ReadData.instance.zixingche_Res.ZiXingChe_Res.Count / 2f));
+        int columns = (int)(Mathf.Ceil(ReadData.instance.zixingche_Res.ZiXingChe_Res.Count / 2f));
 
-        gridrect.sizeDelta = new Vector2(height * 206, gridrect.sizeDelta.y);
+        gridrect.sizeDelta = new Vector2(columns * 206, gridrect.sizeDelta.y);
         // A missing key reads as 0, so every bike starts out showing as locked.
         int currentJieSuoLevel = PlayerPrefs.GetInt("JieSuoCheLevel");
         currentMaxLevel = currentJieSuoLevel;
         for (int i = 0; i < ReadData.instance.zixingche_Res.ZiXingChe_Res.Count; i++)
         {
-            GameObject item = Instantiate(iem);
+            GameObject item = Instantiate(itemPrefab);
             item.transform.SetParent(Grid);
             item.transform.localScale = Vector3.one;
             item.name = i.ToString();
@@ -95,8 +95,8 @@ public class QieHuanCanvas : MonoBehaviour
                 CaokongText.text = "操控+" + ReadData.instance.zixingche_Res.ZiXingChe_Res[index].caokongshuxing * 100+"%";
                 motuoImg.sprite = Resources.Load<Sprite>(ReadData.instance.zixingche_Res.ZiXingChe_Res[index].Res);
             });
-            Image Itemsprite = item.transform.Find("cheImg").GetComponent<Image>();
-            Itemsprite.sprite = Resources.Load<Sprite>(ReadData.instance.zixingche_Res.ZiXingChe_Res[i].Res);
+            Image cheImg = item.transform.Find("cheImg").GetComponent<Image>();
+            cheImg.sprite = Resources.Load<Sprite>(ReadData.instance.zixingche_Res.ZiXingChe_Res[i].Res);
             var ditu = item.transform.Find("ditu");
             ditu.GetComponent<Button>().onClick.AddListener(() =>
             {

@@ -29,27 +29,27 @@ public class ReadData : MonoBehaviour{
             // must list levels 1, 2, 3 in order with no gaps.
             for (int i = 0; i < jsonData["ZiXingChe_Res"].Count; i++)
             {
-                ZiXingCheRe eme = new ZiXingCheRe();
-                eme.Level = (int)jsonData["ZiXingChe_Res"][i]["Level"];
-                eme.Res = jsonData["ZiXingChe_Res"][i]["Res"].ToString();
-                eme.modelRes = jsonData["ZiXingChe_Res"][i]["modelRes"].ToString();
-                eme.Speed = (float)jsonData["ZiXingChe_Res"][i]["Speed"];
-                eme.RoTatespeed = (float)jsonData["ZiXingChe_Res"][i]["RoTatespeed"];
-                eme.height = (float)jsonData["ZiXingChe_Res"][i]["height"];
-                eme.JiaSutimer = (float)jsonData["ZiXingChe_Res"][i]["JiaSutimer"];
-                eme.JianSutimer = (float)jsonData["ZiXingChe_Res"][i]["JianSutimer"];
-                eme.jiasushuxing = (float)jsonData["ZiXingChe_Res"][i]["jiasushuxing"];
-                eme.Name = jsonData["ZiXingChe_Res"][i]["Name"].ToString();
-                eme.caokongshuxing = (float)jsonData["ZiXingChe_Res"][i]["caokongshuxing"];
-                eme.ZuanshiJiangli = (float)jsonData["ZiXingChe_Res"][i]["ZuanshiJiangli"];
-                eme.kongfanjilv = (int)jsonData["ZiXingChe_Res"][i]["kongfanjilv"];
-                eme.miaohuoquJinbi = (float)jsonData["ZiXingChe_Res"][i]["miaohuoquJinbi"];
-                eme.jinbishoujia = (float)jsonData["ZiXingChe_Res"][i]["jinbishoujia"];
-                eme.zuanshishoujia = (float)jsonData["ZiXingChe_Res"][i]["zuanshishoujia"];
-                eme.huishoujiage = (float)jsonData["ZiXingChe_Res"][i]["huishoujiage"];
-                eme.dengjiguankajiangli = (float)jsonData["ZiXingChe_Res"][i]["dengjiguankajiangli"];
-                eme.richangrenwujiangli = (float)jsonData["ZiXingChe_Res"][i]["richangrenwujiangli"];
-                zixingche_Res.ZiXingChe_Res.Add(eme);
+                ZiXingCheRe che = new ZiXingCheRe();
+                che.Level = (int)jsonData["ZiXingChe_Res"][i]["Level"];
+                che.Res = jsonData["ZiXingChe_Res"][i]["Res"].ToString();
+                che.modelRes = jsonData["ZiXingChe_Res"][i]["modelRes"].ToString();
+                che.Speed = (float)jsonData["ZiXingChe_Res"][i]["Speed"];
+                che.RoTatespeed = (float)jsonData["ZiXingChe_Res"][i]["RoTatespeed"];
+                che.height = (float)jsonData["ZiXingChe_Res"][i]["height"];
+                che.JiaSutimer = (float)jsonData["ZiXingChe_Res"][i]["JiaSutimer"];
+                che.JianSutimer = (float)jsonData["ZiXingChe_Res"][i]["JianSutimer"];
+                che.jiasushuxing = (float)jsonData["ZiXingChe_Res"][i]["jiasushuxing"];
+                che.Name = jsonData["ZiXingChe_Res"][i]["Name"].ToString();
+                che.caokongshuxing = (float)jsonData["ZiXingChe_Res"][i]["caokongshuxing"];
+                che.ZuanshiJiangli = (float)jsonData["ZiXingChe_Res"][i]["ZuanshiJiangli"];
+                che.kongfanjilv = (int)jsonData["ZiXingChe_Res"][i]["kongfanjilv"];
+                che.miaohuoquJinbi = (float)jsonData["ZiXingChe_Res"][i]["miaohuoquJinbi"];
+                che.jinbishoujia = (float)jsonData["ZiXingChe_Res"][i]["jinbishoujia"];
+                che.zuanshishoujia = (float)jsonData["ZiXingChe_Res"][i]["zuanshishoujia"];
+                che.huishoujiage = (float)jsonData["ZiXingChe_Res"][i]["huishoujiage"];
+                che.dengjiguankajiangli = (float)jsonData["ZiXingChe_Res"][i]["dengjiguankajiangli"];
+                che.richangrenwujiangli = (float)jsonData["ZiXingChe_Res"][i]["richangrenwujiangli"];
+                zixingche_Res.ZiXingChe_Res.Add(che);
             }
             jsonData = JsonMapper.ToObject(Resources.Load<TextAsset>("TableJson/Guanka").text);
             guanka_peizhi.Guanka = new List<Guanka>();
@@ -57,28 +57,28 @@ public class ReadData : MonoBehaviour{
             // The daojuZu, levels and quanzhong arrays are copied as is and may be empty.
             for (int i = 0; i < jsonData["Guanka"].Count; i++)
             {
-                Guanka eme = new Guanka();
-                eme.length = (int)jsonData["Guanka"][i]["length"];
-                eme.Level = (int)jsonData["Guanka"][i]["Level"];
-                eme.paiming = (int)jsonData["Guanka"][i]["paiming"];
-                eme.kongfan = (int)jsonData["Guanka"][i]["kongfan"];
-                eme.zhuangji = (int)jsonData["Guanka"][i]["zhuangji"];
-                eme.daojuZu = new List<int>();
+                Guanka guanka = new Guanka();
+                guanka.length = (int)jsonData["Guanka"][i]["length"];
+                guanka.Level = (int)jsonData["Guanka"][i]["Level"];
+                guanka.paiming = (int)jsonData["Guanka"][i]["paiming"];
+                guanka.kongfan = (int)jsonData["Guanka"][i]["kongfan"];
+                guanka.zhuangji = (int)jsonData["Guanka"][i]["zhuangji"];
+                guanka.daojuZu = new List<int>();
                 for (int j = 0; j < jsonData["Guanka"][i]["daojuZu"].Count; j++)
                 {
-                    eme.daojuZu.Add((int)jsonData["Guanka"][i]["daojuZu"][j]);
+                    guanka.daojuZu.Add((int)jsonData["Guanka"][i]["daojuZu"][j]);
                 }
-                eme.levels = new List<int>();
+                guanka.levels = new List<int>();
                 for (int j = 0; j < jsonData["Guanka"][i]["levels"].Count; j++)
                 {
-                    eme.levels.Add((int)jsonData["Guanka"][i]["levels"][j]);
+                    guanka.levels.Add((int)jsonData["Guanka"][i]["levels"][j]);
                 }
-                eme.quanzhong = new List<int>();
+                guanka.quanzhong = new List<int>();
                 for (int j = 0; j < jsonData["Guanka"][i]["quanzhong"].Count; j++)
                 {
-                    eme.quanzhong.Add((int)jsonData["Guanka"][i]["quanzhong"][j]);
+                    guanka.quanzhong.Add((int)jsonData["Guanka"][i]["quanzhong"][j]);
                 }
-                guanka_peizhi.Guanka.Add(eme);
+                guanka_peizhi.Guanka.Add(guanka);
             }
 
         }

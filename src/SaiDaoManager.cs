@@ -340,9 +340,9 @@ public class SaiDaoManager : MonoBehaviour
     /// <summary>
     /// 获取排名
     /// </summary>
-    /// <param name="enemyName"></param>
+    /// <param name="playerName"></param>
     /// <returns></returns>
-    public int GetPaiming(string enemyName,PlayerBase pl)
+    public int GetPaiming(string playerName,PlayerBase pl)
     {
 
         int index = 1;
@@ -350,12 +350,12 @@ public class SaiDaoManager : MonoBehaviour
         {
             foreach (string target in ListPlayerData.Keys)
             {
-                if (enemyName.Equals(target))
+                if (playerName.Equals(target))
                 {
                     continue;
                 }
                 // The name must still be in ListPlayerData, or this throws.
-                if (ListPlayerData[target].transform.position.z > ListPlayerData[enemyName].transform.position.z)
+                if (ListPlayerData[target].transform.position.z > ListPlayerData[playerName].transform.position.z)
                 {
                     index++;
                 }
@@ -363,9 +363,9 @@ public class SaiDaoManager : MonoBehaviour
         }
         else
         {
-            if (PaiMing.ContainsKey(enemyName))
+            if (PaiMing.ContainsKey(playerName))
             {
-                index = PaiMing[enemyName];
+                index = PaiMing[playerName];
             }
         }
         return index;
@@ -485,12 +485,12 @@ public class SaiDaoManager : MonoBehaviour
                 saidao.transform.SetParent(Parent);
                 saidao.transform.localPosition = Vector3.zero;
                 Transform parent = saidao.transform.Find("end");
-                GameObject shalou_001=  Instantiate(Resources.Load<GameObject>("Perfab/SaiDao/zhongdian001_u"));
-                shalou_001.transform.SetParent(parent);
-                shalou_001.transform.localPosition = Vector3.zero;
+                GameObject zhongdian001_u=  Instantiate(Resources.Load<GameObject>("Perfab/SaiDao/zhongdian001_u"));
+                zhongdian001_u.transform.SetParent(parent);
+                zhongdian001_u.transform.localPosition = Vector3.zero;
                 // The world rotation is set after parenting, so the finish arch faces a fixed 180
                 // degrees about y whatever the parent's rotation.
-                shalou_001.transform.rotation = Quaternion.Euler(0,180,0);
+                zhongdian001_u.transform.rotation = Quaternion.Euler(0,180,0);
                 GameObject MT_zhongdian=Instantiate(Resources.Load<GameObject>("Perfab/SaiDao/MT_zhongdian"));
                 MT_zhongdian.transform.SetParent(Parent);
                 MT_zhongdian.transform.localPosition = Vector3.zero;

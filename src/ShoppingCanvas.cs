@@ -45,11 +45,11 @@ public class ShoppingCanvas : MonoBehaviour
         jiageList = new List<Text>();
 
         GameObject shopitem = Resources.Load<GameObject>("Perfab/UI/ShopItem");
-        RectTransform shopitemrect = grid.GetComponent<RectTransform>();
+        RectTransform gridrect = grid.GetComponent<RectTransform>();
         // Each row is 145 high. Shifting down by half the total height puts the top of the list at
         // the viewport top: 10 rows give a height of 1450 and y = -725.
-        shopitemrect.sizeDelta = new Vector2(577, 145 * ReadData.instance.zixingche_Res.ZiXingChe_Res.Count);
-        shopitemrect.localPosition = new Vector3(0, -145f * ReadData.instance.zixingche_Res.ZiXingChe_Res.Count / 2f, 0);
+        gridrect.sizeDelta = new Vector2(577, 145 * ReadData.instance.zixingche_Res.ZiXingChe_Res.Count);
+        gridrect.localPosition = new Vector3(0, -145f * ReadData.instance.zixingche_Res.ZiXingChe_Res.Count / 2f, 0);
         currentMaxLevel = PlayerPrefs.GetInt("JieSuoCheLevel");
         for (int i = 0; i < ReadData.instance.zixingche_Res.ZiXingChe_Res.Count; i++)
         {

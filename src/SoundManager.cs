@@ -73,8 +73,8 @@ public class SoundManager : MonoBehaviour
         audiosource.volume = value;
         if (SaiDaoManager.instance != null)
         {
-            AudioSource Enemy = SaiDaoManager.instance.GetComponent<AudioSource>();
-            if (Enemy != null)
+            AudioSource saidaoAudio = SaiDaoManager.instance.GetComponent<AudioSource>();
+            if (saidaoAudio != null)
             {
                 // Full volume for effects maps to 0.2 on the track's AudioSource so it stays under
                 // the effects; any other value, including 0 for mute, is passed through unchanged.
@@ -82,7 +82,7 @@ public class SoundManager : MonoBehaviour
                 {
                     value = 0.2f;
                 }
-                Enemy.volume = value;
+                saidaoAudio.volume = value;
             }
         }
     }
