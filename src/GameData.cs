@@ -97,8 +97,7 @@ public static class GameData
     {
         // Picks an index by weight, then maps it through the level's daojuZu list, so both lists
         // must be the same length or at least as long as the weights.
-        int index = GetDaoJuzu()[GetQuanzhongIndex()];
-        return index;
+        return GetDaoJuzu()[GetQuanzhongIndex()];
     }
     #region 关卡权重
     /// <summary>
@@ -108,14 +107,11 @@ public static class GameData
     private static IList<int> GetGuankaQuanzhong()
     {
         // GuankaLevel is stored 1-based; a missing key reads 0 and gives index -1.
-        IList<int> quanzhong = ReadData.instance.guanka_peizhi.Guanka[GuankaIndex].quanzhong;
-        return quanzhong;
+        return ReadData.instance.guanka_peizhi.Guanka[GuankaIndex].quanzhong;
     }
     private static IList<int> GetDaoJuzu()
     {
-        IList<int> quanzhong = ReadData.instance.guanka_peizhi.Guanka[GuankaIndex].daojuZu;
-        
-        return quanzhong;
+        return ReadData.instance.guanka_peizhi.Guanka[GuankaIndex].daojuZu;
     }
     /// <summary>
     /// 获取权重
@@ -137,7 +133,7 @@ public static class GameData
         {
             // Running share of the total, e.g. weights {1,3} give 0.25 then 1.0, so p = 0.6 picks
             // index 1.
-            temp += (float)quanzhong[i] / (float)total;
+            temp += (float)quanzhong[i] / total;
             if (temp >= p)
             {
                 index = i;

@@ -122,7 +122,7 @@ public class Grid_Parent : MonoBehaviour
             guangquanList[i].gameObject.SetActive(false);
         }
     }
-    //2、其次相似推荐，现实推荐车的光圈
+    //相似推荐，显示推荐车的光圈
     public void ShowGuangQuan(int level, Transform tr)
     {
         for (int i = 0; i < Levels.Count; i++)

@@ -61,9 +61,9 @@ public class Player : PlayerBase
         etcPad.onTouchStart.AddListener(Start_Move);
         etcPad.onMove.AddListener(Zhuanxiang);
         etcPad.onTouchUp.AddListener(Stop_Move);
-        // Track length is the per-level length multiplier times 275.4319; GuankaLevel is 1-based,
-        // so it must be at least 1.
-        SaiDaoLength = 275.4319f * ReadData.instance.guanka_peizhi.Guanka[GameData.GuankaIndex].length;
+        // Track length is the per-level length multiplier times GameData.saidaoLength; GuankaLevel
+        // is 1-based, so it must be at least 1.
+        SaiDaoLength = GameData.saidaoLength * ReadData.instance.guanka_peizhi.Guanka[GameData.GuankaIndex].length;
     }
    
     void Zhuanxiang(Vector2 v)

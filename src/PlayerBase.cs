@@ -492,7 +492,7 @@ public class PlayerBase : MonoBehaviour
     private IEnumerator Forward_JiaSu()
     {
         IsJiSuTimer = true;
-        if (transform.transform.name == "Player")
+        if (transform.name == "Player")
         {
             SetJiasutiaoEnable(true);
         }
@@ -500,9 +500,9 @@ public class PlayerBase : MonoBehaviour
         // to the table speed.
         Speed = ReadData.instance.zixingche_Res.ZiXingChe_Res[level - 1].Speed * 1.5f;
         currentSpeed = Speed;
-        yield return new WaitForSeconds(1.5f);
+        yield return new WaitForSeconds(GameData.JiaSutimer);
         IsJiSuTimer = false;
-        if (transform.transform.name == "Player")
+        if (transform.name == "Player")
         {
             SetJiasutiaoEnable(false);
         }
